@@ -49,5 +49,8 @@ public class HostIcon : MonoBehaviour
 
 	public void SetState(States a_state)
 	{
+		state = a_state;
+		icon.enabled = a_state != States.Client;
+		icon.color = a_state == States.MigratedHost ? migratedHostColor : hostColor;
 	}
 }

@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using static Warrior.Ability;
+using Warrior.Ability;
 
 /// <summary>
 /// For the leaderboard entries on the leaderboard, with customisable info.

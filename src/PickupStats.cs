@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Per pickup type: the amount it gives (health points, or the shield's damage reduction as a
+/// fraction) and the seconds it takes to come back once collected.
+/// </summary>
+public class PickupStats
+{
+	public static Dictionary<Pickup.Types, PickupInfo> allPickupStats;
+
+	public class PickupInfo
+	{
+		public float amount;
+		public float respawnTime;
+	}
+
+	private enum CSVColumns
+	{
+		Type,
+		Amount,
+		RespawnTime
+	}
+
+	public static void ReadFromString(string a_string)
+	{
+		allPickupStats = new Dictionary<Pickup.Types, PickupInfo>();
+		string[] lines = a_string.Replace("\r\n", "\n").Split('\n');
+
+		// Starts at 1 to skip the header row; blank lines are skipped.
+		for (int i = 1; i < lines.Length; i++)
+		{
+			if (!string.IsNullOrEmpty(lines[i].Trim()))
+			{
+				string[] cols = lines[i].Split('\t');
+				PickupInfo info = new PickupInfo();
+				Helpers.ReadFloat(cols, (int)CSVColumns.Amount, out info.amount);
+				Helpers.ReadFloat(cols, (int)CSVColumns.RespawnTime, out info.respawnTime);
+				allPickupStats.Add(Helpers.ParseEnum<Pickup.Types>(cols[(int)CSVColumns.Type]), info);
+			}
+		}
+	}
+}

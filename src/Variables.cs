@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Named tuning values, one Name/Value row each (e.g. KillstreakTimer).
+/// </summary>
+public class Variables
+{
+	private enum CSVColumns
+	{
+		Name,
+		Value
+	}
+
+	private static Dictionary<string, float> values;
+
+	public static void ReadFromString(string a_string)
+	{
+		values = new Dictionary<string, float>();
+		string[] lines = a_string.Replace("\r\n", "\n").Split('\n');
+
+		// Starts at 1 to skip the header row; blank lines are skipped.
+		for (int i = 1; i < lines.Length; i++)
+		{
+			if (!string.IsNullOrEmpty(lines[i].Trim()))
+			{
+				string[] cols = lines[i].Split('\t');
+				float value;
+				Helpers.ReadFloat(cols, (int)CSVColumns.Value, out value);
+				values.Add(cols[(int)CSVColumns.Name], value);
+			}
+		}
+	}
+
+	public static float GetFloat(string a_name)
+	{
+		return values[a_name];
+	}
+}
