@@ -56,10 +56,11 @@ public class Controller : Photon.MonoBehaviour
 			if (value != _level)
 			{
 				_level = value;
-				ButtonChargeSkill chargeSkill = mySkillTree.GetChargeSkill();
-				if (chargeSkill != null)
+				// The tree only exists once title data has loaded, and has a charge skill once one is
+				// picked.
+				if (mySkillTree != null && mySkillTree.GetChargeSkill() != null)
 				{
-					chargeSkill.OnPlayerLevelUp();
+					mySkillTree.GetChargeSkill().OnPlayerLevelUp();
 				}
 			}
 		}
