@@ -30,20 +30,12 @@ public class AbilityStats
 	/// </summary>
 	protected static void ReadString<T>(string a_data, out T[] a_stats) where T : LevelStats, new()
 	{
-		List<T> statsList = new List<T>();
-		string[] lines = a_data.Replace("\r\n", "\n").Split('\n');
-		for (int i = 1; i < lines.Length; i++)
+		List<string[]> rows = Helpers.ReadRows(a_data);
+		a_stats = new T[rows.Count];
+		foreach (string[] cols in rows)
 		{
-			if (!string.IsNullOrEmpty(lines[i].Trim()))
-			{
-				T levelStats = new T();
-				levelStats.Initialise(lines[i].Split('\t'));
-				statsList.Add(levelStats);
-			}
-		}
-		a_stats = new T[statsList.Count];
-		foreach (T levelStats in statsList)
-		{
+			T levelStats = new T();
+			levelStats.Initialise(cols);
 			a_stats[levelStats.level - 1] = levelStats;
 		}
 	}

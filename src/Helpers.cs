@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
 
@@ -30,6 +31,23 @@ public static class Helpers
 	public static bool ReadInt(string[] a_cols, int a_index, out int a_value)
 	{
 		return int.TryParse(a_cols[a_index], NumberStyles.Integer, CultureInfo.InvariantCulture, out a_value);
+	}
+
+	/// <summary>
+	/// The tab-separated rows of a title data table: the header row and blank lines are skipped.
+	/// </summary>
+	public static List<string[]> ReadRows(string a_data)
+	{
+		List<string[]> rows = new List<string[]>();
+		string[] lines = a_data.Replace("\r\n", "\n").Split('\n');
+		for (int i = 1; i < lines.Length; i++)
+		{
+			if (!string.IsNullOrEmpty(lines[i].Trim()))
+			{
+				rows.Add(lines[i].Split('\t'));
+			}
+		}
+		return rows;
 	}
 
 	/// <summary>

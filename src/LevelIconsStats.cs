@@ -53,14 +53,9 @@ public class LevelIconsStats
 	public static void ReadFromString(string a_data)
 	{
 		levelIcons = new List<LevelIcon>();
-		string[] lines = a_data.Replace("\r\n", "\n").Split('\n');
-		// Starts at 1 to skip the header row.
-		for (int i = 1; i < lines.Length; i++)
+		foreach (string[] cols in Helpers.ReadRows(a_data))
 		{
-			if (!string.IsNullOrEmpty(lines[i].Trim()))
-			{
-				levelIcons.Add(new LevelIcon(lines[i].Split('\t')));
-			}
+			levelIcons.Add(new LevelIcon(cols));
 		}
 	}
 

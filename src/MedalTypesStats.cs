@@ -34,15 +34,9 @@ public class MedalTypesStats
 	public static void ReadFromString(string a_string)
 	{
 		List<MedalTypesStat> statsList = new List<MedalTypesStat>();
-		string[] lines = a_string.Replace("\r\n", "\n").Split('\n');
-
-		// Starts at 1 to skip the header row; blank lines are skipped.
-		for (int i = 1; i < lines.Length; i++)
+		foreach (string[] cols in Helpers.ReadRows(a_string))
 		{
-			if (!string.IsNullOrEmpty(lines[i].Trim()))
-			{
-				statsList.Add(new MedalTypesStat(lines[i].Split('\t')));
-			}
+			statsList.Add(new MedalTypesStat(cols));
 		}
 
 		stats = statsList.ToArray();

@@ -41,23 +41,17 @@ public class MetaAbilitiesStats
 	public static void ReadFromString(string a_data)
 	{
 		sortedStats = new Dictionary<EAbilityType, MetaAbilityStat>();
-		string[] lines = a_data.Replace("\r\n", "\n").Split('\n');
-		// Starts at 1 to skip the header row.
-		for (int i = 1; i < lines.Length; i++)
+		foreach (string[] cols in Helpers.ReadRows(a_data))
 		{
-			if (!string.IsNullOrEmpty(lines[i].Trim()))
+			EAbilityType type = Helpers.ParseEnum<EAbilityType>(cols[(int)CSVColumns.Ability]);
+			if (!sortedStats.ContainsKey(type))
 			{
-				string[] cols = lines[i].Split('\t');
-				EAbilityType type = Helpers.ParseEnum<EAbilityType>(cols[(int)CSVColumns.Ability]);
-				if (!sortedStats.ContainsKey(type))
-				{
-					sortedStats.Add(type, new MetaAbilityStat(type));
-				}
-				float modifier;
-				Helpers.ReadFloat(cols, (int)CSVColumns.Modifier, out modifier);
-				sortedStats[type].itemIds.Add(cols[(int)CSVColumns.ItemId]);
-				sortedStats[type].modifiers.Add(modifier);
+				sortedStats.Add(type, new MetaAbilityStat(type));
 			}
+			float modifier;
+			Helpers.ReadFloat(cols, (int)CSVColumns.Modifier, out modifier);
+			sortedStats[type].itemIds.Add(cols[(int)CSVColumns.ItemId]);
+			sortedStats[type].modifiers.Add(modifier);
 		}
 	}
 

@@ -36,14 +36,9 @@ public class MetaSkillsStats
 	public static void ReadFromString(string a_data)
 	{
 		stats = new List<MetaSkillStat>();
-		string[] lines = a_data.Replace("\r\n", "\n").Split('\n');
-		// Starts at 1 to skip the header row.
-		for (int i = 1; i < lines.Length; i++)
+		foreach (string[] cols in Helpers.ReadRows(a_data))
 		{
-			if (!string.IsNullOrEmpty(lines[i].Trim()))
-			{
-				stats.Add(new MetaSkillStat(lines[i].Split('\t')));
-			}
+			stats.Add(new MetaSkillStat(cols));
 		}
 	}
 

@@ -44,15 +44,9 @@ public class PackItemStats
 	{
 		List<PackItemStat> statsList = new List<PackItemStat>();
 
-		string[] lines = a_string.Replace("\r\n", "\n").Split('\n');
-
-		// Starts at 1 to skip the header row; blank lines are skipped.
-		for (int i = 1; i < lines.Length; i++)
+		foreach (string[] cols in Helpers.ReadRows(a_string))
 		{
-			if (!string.IsNullOrEmpty(lines[i].Trim()))
-			{
-				statsList.Add(new PackItemStat(lines[i].Split('\t')));
-			}
+			statsList.Add(new PackItemStat(cols));
 		}
 
 		packItemStats = statsList.ToArray();

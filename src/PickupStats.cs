@@ -24,19 +24,12 @@ public class PickupStats
 	public static void ReadFromString(string a_string)
 	{
 		allPickupStats = new Dictionary<Pickup.Types, PickupInfo>();
-		string[] lines = a_string.Replace("\r\n", "\n").Split('\n');
-
-		// Starts at 1 to skip the header row; blank lines are skipped.
-		for (int i = 1; i < lines.Length; i++)
+		foreach (string[] cols in Helpers.ReadRows(a_string))
 		{
-			if (!string.IsNullOrEmpty(lines[i].Trim()))
-			{
-				string[] cols = lines[i].Split('\t');
-				PickupInfo info = new PickupInfo();
-				Helpers.ReadFloat(cols, (int)CSVColumns.Amount, out info.amount);
-				Helpers.ReadFloat(cols, (int)CSVColumns.RespawnTime, out info.respawnTime);
-				allPickupStats.Add(Helpers.ParseEnum<Pickup.Types>(cols[(int)CSVColumns.Type]), info);
-			}
+			PickupInfo info = new PickupInfo();
+			Helpers.ReadFloat(cols, (int)CSVColumns.Amount, out info.amount);
+			Helpers.ReadFloat(cols, (int)CSVColumns.RespawnTime, out info.respawnTime);
+			allPickupStats.Add(Helpers.ParseEnum<Pickup.Types>(cols[(int)CSVColumns.Type]), info);
 		}
 	}
 }

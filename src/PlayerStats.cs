@@ -28,15 +28,9 @@ public class PlayerStats
 	public static void ReadFromString(string a_string)
 	{
 		List<PlayerStat> statsList = new List<PlayerStat>();
-		string[] lines = a_string.Replace("\r\n", "\n").Split('\n');
-
-		// Starts at 1 to skip the header row; blank lines are skipped.
-		for (int i = 1; i < lines.Length; i++)
+		foreach (string[] cols in Helpers.ReadRows(a_string))
 		{
-			if (!string.IsNullOrEmpty(lines[i].Trim()))
-			{
-				statsList.Add(new PlayerStat(lines[i].Split('\t')));
-			}
+			statsList.Add(new PlayerStat(cols));
 		}
 
 		stats = statsList.ToArray();

@@ -40,21 +40,18 @@ public class ReachSkill : ButtonChargeSkill
 
 	private void ReadPerChargeTitleData(string a_statsPerChargePath)
 	{
-		string fullFile = PlayfabManager.instance.GetCorrectVersionData(a_statsPerChargePath);
-		var lines = new List<string>(fullFile.Replace("\r\n", "\n").Split('\n'));
-		// Blank lines are dropped so that each remaining row after the header is one charge.
-		lines.RemoveAll(a_line => string.IsNullOrEmpty(a_line.Trim()));
-		timesToIncrementCharge = new float[lines.Count - 1];
-		damagePerCharge = new float[lines.Count - 1];
-		rangePerCharge = new float[lines.Count - 1];
-		reachAttackPrefabPaths = new string[lines.Count - 1];
-		for(int l = 1; l < lines.Count; ++l)
+		List<string[]> rows = Helpers.ReadRows(PlayfabManager.instance.GetCorrectVersionData(a_statsPerChargePath));
+		// One row per charge after the header.
+		timesToIncrementCharge = new float[rows.Count];
+		damagePerCharge = new float[rows.Count];
+		rangePerCharge = new float[rows.Count];
+		reachAttackPrefabPaths = new string[rows.Count];
+		for(int l = 0; l < rows.Count; ++l)
 		{
-			string[] attributes = lines[l].Split('\t');
-			Helpers.ReadFloat(attributes, (int)CSVColsPerCharge.HoldTime, out timesToIncrementCharge[l - 1]);
-			Helpers.ReadFloat(attributes, (int)CSVColsPerCharge.Damage, out damagePerCharge[l - 1]);
-			Helpers.ReadFloat(attributes, (int)CSVColsPerCharge.Range, out rangePerCharge[l - 1]);
-			reachAttackPrefabPaths[l - 1] = attributes[(int)CSVColsPerCharge.ReachAttackPrefabPath];
+			Helpers.ReadFloat(rows[l], (int)CSVColsPerCharge.HoldTime, out timesToIncrementCharge[l]);
+			Helpers.ReadFloat(rows[l], (int)CSVColsPerCharge.Damage, out damagePerCharge[l]);
+			Helpers.ReadFloat(rows[l], (int)CSVColsPerCharge.Range, out rangePerCharge[l]);
+			reachAttackPrefabPaths[l] = rows[l][(int)CSVColsPerCharge.ReachAttackPrefabPath];
 		}
 	}
 

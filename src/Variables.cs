@@ -16,18 +16,11 @@ public class Variables
 	public static void ReadFromString(string a_string)
 	{
 		values = new Dictionary<string, float>();
-		string[] lines = a_string.Replace("\r\n", "\n").Split('\n');
-
-		// Starts at 1 to skip the header row; blank lines are skipped.
-		for (int i = 1; i < lines.Length; i++)
+		foreach (string[] cols in Helpers.ReadRows(a_string))
 		{
-			if (!string.IsNullOrEmpty(lines[i].Trim()))
-			{
-				string[] cols = lines[i].Split('\t');
-				float value;
-				Helpers.ReadFloat(cols, (int)CSVColumns.Value, out value);
-				values.Add(cols[(int)CSVColumns.Name], value);
-			}
+			float value;
+			Helpers.ReadFloat(cols, (int)CSVColumns.Value, out value);
+			values.Add(cols[(int)CSVColumns.Name], value);
 		}
 	}
 
