@@ -161,6 +161,7 @@ public class LeaderboardEntry : MonoBehaviour
                     {
                         fontSize = placementNumberFontSizes[i - 1].fontSize;
                     }
+                    break;
                 }
                 else if (i == placementNumberFontSizes.Length - 1)
                 {

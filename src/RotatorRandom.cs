@@ -38,6 +38,7 @@ public class RotatorRandom : MonoBehaviour
 		vector = new Vector3(Random.Range(minVector.x, maxVector.x), 
 		                     Random.Range(minVector.y, maxVector.y),
 		                     Random.Range(minVector.z, maxVector.z));
+		speed = Random.Range(minSpeed, maxSpeed);
 	}
 	
 	

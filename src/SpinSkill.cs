@@ -194,6 +194,10 @@ public class SpinSkill : ButtonChargeSkill
 	{
 		PhotonNetwork.Destroy(spinObject.gameObject.GetComponent<PhotonView>());
 		isSpinning = false;
+		if(!controller.isBot)
+		{
+			HUDManager.instance.SetButtonsEnabled(true);
+		}
 	}
 
 	public override void OnPlayerLevelUp()

@@ -258,7 +258,7 @@ namespace UnityEngine
 					continue;
 				}
 				// yield null (or anything else) waits for the next frame.
-				a_coroutine.resumeTime = yielded is WaitForSeconds ? Time.time + ((WaitForSeconds)yielded).seconds : Time.time + 1e-6f;
+				a_coroutine.resumeTime = yielded is WaitForSeconds ? Time.time + ((WaitForSeconds)yielded).seconds : System.MathF.BitIncrement(Time.time);
 				return;
 			}
 			a_coroutine.done = true;
