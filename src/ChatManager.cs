@@ -32,14 +32,7 @@ public class ChatManager : MonoBehaviour, IChatClientListener
 
     private void Start()
     {
-        if (PlayfabManager.instance.isDataLoaded)
-        {
-            Connect();
-        }
-        else
-        {
-            PlayfabManager.OnDataLoaded += Connect;
-        }
+        PlayfabManager.WhenDataLoaded(Connect);
     }
 
     private void Update()

@@ -82,14 +82,7 @@ public class Controller : Photon.MonoBehaviour
 	void Start()
 	{
 		// The skill tree reads its skills from title data, so it waits for the data to arrive.
-		if (PlayfabManager.instance.isDataLoaded)
-		{
-			CreateSkillTree();
-		}
-		else
-		{
-			PlayfabManager.OnDataLoaded += CreateSkillTree;
-		}
+		PlayfabManager.WhenDataLoaded(CreateSkillTree);
 	}
 
 	private void CreateSkillTree()

@@ -36,14 +36,7 @@ public class FriendsManager : MonoBehaviour
 
     private void Start()
     {
-        if (PlayfabManager.instance.isDataLoaded)
-        {
-            LoadFriendsList();
-        }
-        else
-        {
-            PlayfabManager.OnDataLoaded += LoadFriendsList;
-        }
+        PlayfabManager.WhenDataLoaded(LoadFriendsList);
     }
 
     private void OnDestroy()

@@ -30,6 +30,21 @@ public class PlayfabManager : MonoBehaviour
         instance = this;
     }
 
+    /// <summary>
+    /// Runs the action at once when the data is in, else when it arrives.
+    /// </summary>
+    public static void WhenDataLoaded(System.Action a_action)
+    {
+        if (instance.isDataLoaded)
+        {
+            a_action();
+        }
+        else
+        {
+            OnDataLoaded += a_action;
+        }
+    }
+
     void Start()
     {
         // The custom id is made once and kept, so the same PlayFab account is used on every start.
