@@ -80,7 +80,7 @@ namespace UnityEngine
 			}
 			foreach (Coroutine coroutine in coroutines.ToArray())
 			{
-				if (!coroutine.done && (coroutine.waitingFor == null ? Time.time >= coroutine.resumeTime : coroutine.waitingFor.done)) Step(coroutine);
+				if (!coroutine.done && Time.time >= coroutine.resumeTime) Step(coroutine);
 			}
 			coroutines.RemoveAll(coroutine => coroutine.done);
 			foreach (PendingInvoke pending in invokes.ToArray())
@@ -226,43 +226,31 @@ namespace UnityEngine
 
 		internal static void Step(Coroutine a_coroutine)
 		{
-			while (a_coroutine.routines.Count > 0)
+			if (a_coroutine.owner.destroyed || !a_coroutine.owner.gameObject.activeInHierarchy)
 			{
-				if (a_coroutine.owner.destroyed || !a_coroutine.owner.gameObject.activeInHierarchy)
-				{
-					a_coroutine.done = true;
-					return;
-				}
-				IEnumerator routine = a_coroutine.routines.Peek();
-				bool more;
-				try
-				{
-					more = routine.MoveNext();
-				}
-				catch (System.Exception exception)
-				{
-					Debug.LogException(exception);
-					a_coroutine.done = true;
-					return;
-				}
-				if (!more)
-				{
-					a_coroutine.routines.Pop();
-					continue;
-				}
-				object yielded = routine.Current;
-				a_coroutine.waitingFor = yielded as Coroutine;
-				if (yielded is IEnumerator)
-				{
-					a_coroutine.routines.Push((IEnumerator)yielded);
-					continue;
-				}
-				// yield null (or anything else) waits for the next frame.
-				a_coroutine.resumeTime = yielded is WaitForSeconds ? Time.time + ((WaitForSeconds)yielded).seconds : System.MathF.BitIncrement(Time.time);
+				a_coroutine.done = true;
 				return;
 			}
-			a_coroutine.done = true;
+			bool more;
+			try
+			{
+				more = a_coroutine.routine.MoveNext();
+			}
+			catch (System.Exception exception)
+			{
+				Debug.LogException(exception);
+				more = false;
+			}
+			if (!more)
+			{
+				a_coroutine.done = true;
+				return;
+			}
+			object yielded = a_coroutine.routine.Current;
+			// yield null (or anything else) waits for the next frame.
+			a_coroutine.resumeTime = yielded is WaitForSeconds ? Time.time + ((WaitForSeconds)yielded).seconds : System.MathF.BitIncrement(Time.time);
 		}
+
 
 		private static void DestroyNow(Object a_object)
 		{

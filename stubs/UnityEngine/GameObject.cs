@@ -14,7 +14,6 @@ namespace UnityEngine
 
 		public Transform transform { get; private set; }
 		public int layer;
-		public string tag = "Untagged";
 
 		public GameObject() : this("New Game Object") { }
 
@@ -157,16 +156,6 @@ namespace UnityEngine
 				CollectInChildren(child.gameObject, a_includeInactive, a_found);
 			}
 		}
-
-		public T GetComponentInParent<T>()
-		{
-			for (Transform current = transform; current != null; current = current.parent)
-			{
-				T found = current.gameObject.GetComponent<T>();
-				if (found != null) return found;
-			}
-			return default(T);
-		}
 	}
 
 	public class Component : Object
@@ -176,14 +165,11 @@ namespace UnityEngine
 		public GameObject gameObject { get { return owner; } internal set { owner = value; } }
 		public Transform transform { get { return owner.transform; } }
 		public override string name { get { return owner.name; } set { owner.name = value; } }
-		public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-		public Component GetComponent(System.Type a_type) { return owner.GetComponent(a_type); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
 		public T GetComponentInChildren<T>(bool a_includeInactive = false) { return owner.GetComponentInChildren<T>(a_includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool a_includeInactive = false) { return owner.GetComponentsInChildren<T>(a_includeInactive); }
-		public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
 	}
 
 	public class Behaviour : Component
@@ -205,8 +191,6 @@ namespace UnityEngine
 				else Engine.SendDisable(this);
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return enabledValue && gameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -217,11 +201,6 @@ namespace UnityEngine
 			Engine.coroutines.Add(coroutine);
 			Engine.Step(coroutine);
 			return coroutine;
-		}
-
-		public void StopCoroutine(Coroutine a_coroutine)
-		{
-			if (a_coroutine != null) a_coroutine.done = true;
 		}
 
 		public void StopAllCoroutines()
@@ -251,11 +230,6 @@ namespace UnityEngine
 		{
 			Engine.invokes.RemoveAll(pending => pending.owner == this && pending.method == a_methodName);
 		}
-
-		public bool IsInvoking(string a_methodName)
-		{
-			return Engine.invokes.Exists(pending => pending.owner == this && pending.method == a_methodName);
-		}
 	}
 
 	public class YieldInstruction { }
@@ -273,15 +247,14 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal readonly MonoBehaviour owner;
-		internal readonly Stack<IEnumerator> routines = new Stack<IEnumerator>();
+		internal readonly IEnumerator routine;
 		internal float resumeTime;
-		internal Coroutine waitingFor;
 		internal bool done;
 
 		internal Coroutine(MonoBehaviour a_owner, IEnumerator a_routine)
 		{
 			owner = a_owner;
-			routines.Push(a_routine);
+			routine = a_routine;
 		}
 	}
 }

@@ -33,8 +33,6 @@ namespace UnityEngine
 	public class CanvasGroup : Behaviour
 	{
 		public float alpha = 1f;
-		public bool interactable = true;
-		public bool blocksRaycasts = true;
 	}
 
 	/// <summary>
@@ -121,11 +119,6 @@ namespace UnityEngine
 			Data.ints.Remove(a_key);
 			Data.floats.Remove(a_key);
 			Data.strings.Remove(a_key);
-		}
-
-		public static void DeleteAll()
-		{
-			store = new Store();
 		}
 	}
 

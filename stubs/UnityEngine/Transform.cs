@@ -90,8 +90,6 @@ namespace UnityEngine
 			set { localRotation = Quaternion.Euler(value); }
 		}
 
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
-
 		public void Rotate(Vector3 a_eulers)
 		{
 			Rotate(a_eulers, Space.Self);
