@@ -2,12 +2,11 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// One row of the invite friend list: the friend's name, level and online state, and a button inviting them.
+/// One row of the invite friend list: the friend's name and online state, and a button inviting them.
 /// </summary>
 public class FriendListElement : MonoBehaviour
 {
     [SerializeField] private Text nameText;
-    [SerializeField] private Text levelText;
     [SerializeField] private GameObject onlineIcon;
 
     private GameFriendInfo friendInfo;
@@ -16,7 +15,6 @@ public class FriendListElement : MonoBehaviour
     {
         friendInfo = a_friendInfo;
         nameText.text = a_friendInfo.userName;
-        levelText.text = a_friendInfo.level.ToString();
         onlineIcon.SetActive(a_friendInfo.status != ChatManager.UserStatus.OFFLINE);
     }
 

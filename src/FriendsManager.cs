@@ -14,7 +14,8 @@ using UnityEngine;
 ///   host; otherwise it answers READY_ERROR and the guest leaves the room.
 /// - A guest's SetReady sends READY_GAME / UNREADY_GAME to the host, who marks it READY_GAME / ONLINE.
 /// - The host's StartGame sends LOADING_GAME to every guest; the host and each guest then start their match search.
-/// - LeaveReadyRoom sends REJECT_GAME to the others in the room, who mark the sender as having left.
+/// - LeaveReadyRoom sends REJECT_GAME to the others in the room, who mark the sender as having left; a guest whose
+///   host left becomes the room's host.
 /// Every change raises UpdateStatusCallBack.
 /// </summary>
 public class FriendsManager : MonoBehaviour
@@ -184,6 +185,13 @@ public class FriendsManager : MonoBehaviour
                 break;
             case ActionType.REJECT_GAME when member != null:
                 member.isLeaveRoom = true;
+                if (member.isHost)
+                {
+                    // The guest whose host left takes the room over.
+                    MarkRoomHost(true);
+                    ReadyRoomList.Find(a_info => a_info.userID == PlayfabManager.instance.UserID).isHost = true;
+                    InviteDisplayUI.instance.ChangedRoomHost();
+                }
                 break;
             case ActionType.LOADING_GAME:
                 MenuManager.instance.searchForGameScreen.StartSearch();

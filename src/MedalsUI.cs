@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -16,11 +15,6 @@ public class MedalsUI : MonoBehaviour
 	[SerializeField]
 	private float displayTime;
 
-	/// <summary>
-	/// Every medal id shown this match, in the order earned.
-	/// </summary>
-	public List<string> shownMedals = new List<string>();
-
 	void Awake()
 	{
 		instance = this;
@@ -28,7 +22,6 @@ public class MedalsUI : MonoBehaviour
 
 	public void AddMedal(string a_medalId)
 	{
-		shownMedals.Add(a_medalId);
 		medalText.text = a_medalId;
 		medalPanel.SetActive(true);
 		// Restarts the timer so the newest medal gets the full display time.

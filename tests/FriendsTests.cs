@@ -69,7 +69,7 @@ public class FriendsTests
 		PlayfabManager.instance.inventory.Add(new ItemInstance { ItemId = "Colour_Red" });
 
 		GameObject ui = Make("UI"), row = Engine.NewPrefab("Row"), blob = Engine.NewPrefab("Blob"), m = Make("Menu", ui), r = Make("Room", ui), f = Make("Fade", ui);
-		Set(row.AddComponent<FriendListElement>(), "nameText", Ui<Text>(row, "N"), "levelText", Ui<Text>(row, "L"), "onlineIcon", Make("On", row));
+		Set(row.AddComponent<FriendListElement>(), "nameText", Ui<Text>(row, "N"), "onlineIcon", Make("On", row));
 		menu = Set(m.AddComponent<InviteFriendMenu>(), "friendtListParent", Make("List", m).transform, "friendListItem", row, "tip", Ui<Text>(m, "Tip"), "refreshButton", Ui<Button>(m, "R"));
 		Set(blob.AddComponent<ArtContainer>(), "weaponSlot", Make("W", blob).transform, "hatSlot", Make("H", blob).transform, "faceSlot", Make("F", blob).transform,
 			"tailSlot", Make("T", blob).transform, "innerRenderer", Ui<Renderer>(blob, "In"), "outerRenderer", Ui<Renderer>(blob, "Out"));
@@ -225,17 +225,20 @@ public class FriendsTests
 	}
 
 	[Fact]
-	public void BecomingHostClearsTheGuestWaitingTip()
+	public void GuestWhoseHostLeavesBecomesTheHost()
 	{
-		Guest();
+		Friend hal = Guest();
 		room.ClickState();
 		Tick(3.05f);
-		room.ChangedRoomHost();
+		hal.Send(new MessageGameReject());
 		string tip = Tip.text;
 		Tick(1f);
+		Assert.True(FM.isRoomHost);
 		Assert.False(On(Tip));
 		Assert.True(Back);
 		Assert.Equal(tip, Tip.text);
+		Assert.Equal("START teal", Button);
+		Assert.Equal("Podium_Empty waiting", Pod(1));
 	}
 
 	[Fact]

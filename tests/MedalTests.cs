@@ -11,8 +11,9 @@ using Xunit;
 public class MedalTests
 {
 	static MedalsManager M => MedalsManager.instance;
-	static List<string> Shown => MedalsUI.instance.shownMedals;
-	static int N(string a_id) => Shown.Count(s => s == a_id);
+	static Dictionary<string, int> Earned => (Dictionary<string, int>)typeof(MedalsManager).GetField("medalsObtainedThisGame", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(M);
+	static IEnumerable<string> Shown => Earned.Keys;
+	static int N(string a_id) => Earned.GetValueOrDefault(a_id);
 	static IList Bots => (IList)typeof(BotControllerStats).GetField("botStats", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 
 	static void Kill(Player a_victim, Controller a_killer, Player.DamageTypes a_type = Player.DamageTypes.SpinAttack) => a_victim.TakeDamage(1e5f, a_killer, a_type);
@@ -63,7 +64,7 @@ public class MedalTests
 	{
 		TestGame.Start();
 		Kill(Scene.botBlob, Scene.player, a_type);
-		Assert.Equal(a_medal, Shown[0]);
+		Assert.Equal(a_medal, Shown.First());
 	}
 
 	[Fact]
@@ -77,7 +78,8 @@ public class MedalTests
 		me = Re(me);
 		Kill(b, Scene.player);
 		for (int i = 0; i < 2; i++) { b = Re(b); Kill(b, Scene.player); }
-		Assert.Equal(new[] { "Bladestorm", "Comeback2", "Revenge", "KingSlayer", "Bladestorm", "KillChain2", "KingSlayer", "Bladestorm", "KillStreak3", "KillChain3" }, Shown);
+		Assert.Equal(new[] { "Bladestorm", "Comeback2", "Revenge", "KingSlayer", "KillChain2", "KillStreak3", "KillChain3" }, Shown);
+		Assert.Equal(new[] { 3, 2 }, new[] { N("Bladestorm"), N("KingSlayer") });
 		Engine.Tick(9.5f);
 		for (int i = 0; i < 2; i++) { b = Re(b); Kill(b, Scene.player); }
 		Engine.Tick(10.5f);
@@ -97,7 +99,7 @@ public class MedalTests
 		me.TakeDamage(90f, Scene.bot, Player.DamageTypes.SpikeAttack);
 		Kill(b, Scene.player);
 		Assert.Equal(new[] { "Bladestorm", "Survivor", "Offense", "GiantSlayer", "StunKill", "FirstKill" }, Shown);
-		Shown.Clear();
+		Earned.Clear();
 		b = Re(b);
 		Flag.playerHoldingFlag = me;
 		Scene.bot.wasStunnedDuringLastDeath = false;
@@ -122,7 +124,7 @@ public class MedalTests
 		Kill(ally, Scene.bot);
 		Engine.Tick(a_wait);
 		Kill(Scene.botBlob, Scene.player);
-		Assert.Equal(a_earned, Shown.Contains("Avenger"));
+		Assert.Equal(a_earned, Earned.ContainsKey("Avenger"));
 	}
 
 	[Fact]

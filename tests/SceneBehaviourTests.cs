@@ -159,8 +159,9 @@ public class SceneBehaviourTests
 	{
 		TestGame.Fresh();
 		ParticleSystem a = Scene.Make("A").AddComponent<ParticleSystem>(), b = Scene.Make("B").AddComponent<ParticleSystem>();
+		ParticleSystem aChild = Scene.Make("AChild", a.gameObject).AddComponent<ParticleSystem>(), bChild = Scene.Make("BChild", b.gameObject).AddComponent<ParticleSystem>();
 		GameObject p = Add<PFXPauseResume>("P", "pfxToPause", a, "pauseDuration", 2f).gameObject;
-		Add<PFXPauseResume>("Q", "pfxToPause", b, "pauseDuration", 0f);
+		Add<PFXPauseResume>("Q", "pfxToPause", b, "pauseDuration", 0f, "pauseChildren", false);
 		a.Play();
 		b.Play();
 		string log = "";
@@ -168,8 +169,10 @@ public class SceneBehaviourTests
 		{
 			Engine.Tick(0.25f);
 			log += (a.isPaused ? "-" : "+") + (b.isPaused ? "-" : "+");
+			Assert.Equal(a.isPaused, aChild.isPaused);
 		}
 		Assert.Equal("++++++++------------------+-+-+-+-+-+-+-+-+-+-+-", log);
+		Assert.True(bChild.isPlaying);
 		p.SetActive(false);
 		p.SetActive(true);
 		TestGame.Frames(4, 0.25f);

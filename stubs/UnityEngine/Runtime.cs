@@ -52,16 +52,26 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Play, pause and stop state only.
+	/// Play, pause and stop state only; with a_withChildren the change also reaches every particle system
+	/// below this one in the hierarchy.
 	/// </summary>
 	public class ParticleSystem : Component
 	{
 		public bool isPlaying { get; private set; }
 		public bool isPaused { get; private set; }
 
-		public void Play(bool a_withChildren = true) { isPlaying = true; isPaused = false; }
-		public void Pause(bool a_withChildren = true) { isPlaying = false; isPaused = true; }
-		public void Stop(bool a_withChildren = true) { isPlaying = false; isPaused = false; }
+		public void Play(bool a_withChildren = true) { SetState(a_withChildren, true, false); }
+		public void Pause(bool a_withChildren = true) { SetState(a_withChildren, false, true); }
+		public void Stop(bool a_withChildren = true) { SetState(a_withChildren, false, false); }
+
+		private void SetState(bool a_withChildren, bool a_playing, bool a_paused)
+		{
+			foreach (ParticleSystem system in a_withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this })
+			{
+				system.isPlaying = a_playing;
+				system.isPaused = a_paused;
+			}
+		}
 	}
 
 	/// <summary>
