@@ -4,8 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// The start: builds the scene as the editor would, then ticks frames as the engine would while it logs in,
-/// chooses the offline mode and starts it, picks the first offered skill, holds the attack past the first
-/// charge and releases it, printing what each step changed.
+/// chooses the offline mode and starts it, picks the first skill offered for level 1, holds the attack button
+/// past the first charge and lets it go, takes a hit and taps the heal button, printing what each step changed.
 /// </summary>
 public static class Program
 {
@@ -30,9 +30,7 @@ public static class Program
 			+ ", game mode " + GameModeManager.instance.gameMode);
 
 		SkillTree tree = Scene.player.mySkillTree;
-		tree.skillsToAdd = 1;
-		UIPlayerSkills.Instance.RefreshEquipedButtons(true);
-		Console.WriteLine("Offered skills: " + string.Join(", ", Scene.skillButtons.Where(b => b.gameObject.activeSelf).Select(b => b.labelText.text)));
+		Console.WriteLine("Level " + Scene.player.level + ", picks " + tree.skillsToAdd + ", offered skills: " + string.Join(", ", Scene.skillButtons.Where(b => b.gameObject.activeSelf).Select(b => b.labelText.text)));
 		Scene.skillButtons[0].OnPointerDown(null);
 		Frames(1);
 		Scene.skillButtons[0].OnPointerUp(null);
@@ -41,18 +39,19 @@ public static class Program
 			+ ", sound " + AudioController.lastPlayed);
 
 		ButtonChargeSkill skill = tree.GetChargeSkill();
-		float held = 0f;
-		while (skill.currentCharge < 1)
-		{
-			held += 0.1f;
-			tree.ChargingAttackUpdate(held);
-			Frames(1);
-		}
-		Console.WriteLine("Held the attack " + held.ToString("0.0") + " s: " + skill.name + " charge " + skill.currentCharge + " of " + skill.maximumChargeLevel);
+		AttackButton.instance.OnPointerDown(null);
+		int frames = 0;
+		for (; skill.currentCharge < 1; frames++) Frames(1);
+		Console.WriteLine("Held the attack button " + frames + " frames: " + skill.name + " charge " + skill.currentCharge + " of " + skill.maximumChargeLevel);
 		float botHealth = Scene.botBlob.health;
-		bool released = tree.ChargingAttackRelease();
+		AttackButton.instance.OnPointerUp(null);
 		Frames(3);
-		Console.WriteLine("Released: attack " + released + ", charge now " + skill.currentCharge + ", bot health " + botHealth + " -> " + Scene.botBlob.health
+		Console.WriteLine("Let go: charge now " + skill.currentCharge + ", bot health " + botHealth + " -> " + Scene.botBlob.health
 			+ ", skill uses " + string.Join(", ", LogStashData.Instance.skillUses.Select(p => p.Key + " " + p.Value)));
+
+		Scene.playerBlob.TakeDamage(50f, Scene.bot, Player.DamageTypes.SpikeAttack);
+		float health = Scene.playerBlob.health;
+		HUDManager.instance.transform.Find("HealButton").GetComponent<UnityEngine.UI.Button>().OnPointerClick(null);
+		Console.WriteLine("Hit by the bot, then tapped heal: health " + health + " -> " + Scene.playerBlob.health + ", sound " + AudioController.lastPlayed);
 	}
 }

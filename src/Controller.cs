@@ -44,9 +44,15 @@ public class Controller : Photon.MonoBehaviour
 	public bool isMe { get { return isMine && !isBot; } }
 	public int PlayerId { get { return pv.viewID; } }
 
+	private float stunEndTime;
+	/// <summary>
+	/// Stunned by a countered hit: its attack and abilities do nothing until the stun ends.
+	/// </summary>
+	public bool isStunned { get { return Time.time < stunEndTime; } }
+
 	private int _level = 1;
 	/// <summary>
-	/// Starts at 1; a change lets the charge skill follow the new level.
+	/// Starts at 1; each level gained gives a skill pick, and a change lets the charge skill follow the new level.
 	/// </summary>
 	public int level
 	{
@@ -55,12 +61,20 @@ public class Controller : Photon.MonoBehaviour
 		{
 			if (value != _level)
 			{
+				int gained = value - _level;
 				_level = value;
 				// The tree only exists once title data has loaded, and has a charge skill once one is
 				// picked.
-				if (mySkillTree != null && mySkillTree.GetChargeSkill() != null)
+				if (mySkillTree != null)
 				{
-					mySkillTree.GetChargeSkill().OnPlayerLevelUp();
+					if (gained > 0)
+					{
+						AddSkillPicks(gained);
+					}
+					if (mySkillTree.GetChargeSkill() != null)
+					{
+						mySkillTree.GetChargeSkill().OnPlayerLevelUp();
+					}
 				}
 			}
 		}
@@ -89,9 +103,22 @@ public class Controller : Photon.MonoBehaviour
 	{
 		PlayfabManager.OnDataLoaded -= CreateSkillTree;
 		mySkillTree = new SkillTree(this);
+		AddSkillPicks(level);
 	}
 
-	void Update()
+	/// <summary>
+	/// One pick per level reached; the local human's picker then shows the choices.
+	/// </summary>
+	private void AddSkillPicks(int a_count)
+	{
+		mySkillTree.skillsToAdd += a_count;
+		if (isMe)
+		{
+			UIPlayerSkills.Instance.RefreshEquipedButtons(true);
+		}
+	}
+
+	protected virtual void Update()
 	{
 		if (mySkillTree != null)
 		{
@@ -103,6 +130,11 @@ public class Controller : Photon.MonoBehaviour
 	{
 		instances.Remove(this);
 		PlayfabManager.OnDataLoaded -= CreateSkillTree;
+	}
+
+	public void Stun(float a_duration)
+	{
+		stunEndTime = Time.time + a_duration;
 	}
 
 	/// <summary>

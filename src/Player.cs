@@ -50,6 +50,7 @@ public class Player : Blob
 	{
 		controller.controlledPlayer = this;
 		controller.hasSpawnedFirstPlayer = true;
+		InitialiseArtContainer();
 		health = maxHealth;
 		// The local human's own bar has its own colour; the others show as ally or enemy.
 		bool? allied = null;
@@ -72,8 +73,9 @@ public class Player : Blob
 	}
 
 	/// <summary>
-	/// A countering player takes no damage; a shielded one takes the damage less its shield's
-	/// share. At no health the death goes to the owner.
+	/// The damage is raised by the attacker's damage boost. A countering player takes no damage and
+	/// turns the hit on the attacker; a shielded one takes the damage less its shield's share. At no
+	/// health the death goes to the owner.
 	/// </summary>
 	public void TakeDamage(float a_damage, Controller a_attacker, DamageTypes a_damageType)
 	{
@@ -81,12 +83,20 @@ public class Player : Blob
 		{
 			return;
 		}
+		a_damage *= a_attacker.skillBoostDamage;
 		bool isLocalPlayers = controller == PlayerController.localInstance;
 		if (isCountering)
 		{
 			if (isLocalPlayers)
 			{
 				MedalsManager.instance.OnCounter();
+			}
+			// The attacker is stunned and takes the counter's damage of this player's level; an attacker
+			// already stunned is not hit back again, so two counters do not answer each other for ever.
+			if (!a_attacker.isStunned)
+			{
+				a_attacker.Stun(CounterAbilityStats.GetStunDuration(controller.level));
+				a_attacker.controlledPlayer.TakeDamage(CounterAbilityStats.GetDamage(controller.level), controller, a_damageType);
 			}
 			return;
 		}
@@ -124,13 +134,20 @@ public class Player : Blob
 	}
 
 	/// <summary>
-	/// Counts the kill on every client. The medals are checked before the counts change, as
-	/// MedalsManager reads the victim's and the killer's kills from before this kill.
+	/// Counts the kill on every client and stops the controller's charge attack. The medals are
+	/// checked before the counts and the killer's level change, as MedalsManager reads the victim's
+	/// and the killer's kills from before this kill.
 	/// </summary>
 	[PunRPC]
 	protected override void RpcOnDeath(int a_killerId, byte a_damageType, byte a_killerLevel)
 	{
 		base.RpcOnDeath(a_killerId, a_damageType, a_killerLevel);
+		controller.wasStunnedDuringLastDeath = controller.isStunned;
+		ButtonChargeSkill chargeSkill = controller.mySkillTree.GetChargeSkill();
+		if (chargeSkill != null)
+		{
+			chargeSkill.OnAttackCancelled();
+		}
 		Controller killer = Controller.GetById(a_killerId);
 		bool killedByLocalPlayer = killer == PlayerController.localInstance;
 		if (killedByLocalPlayer)
@@ -145,6 +162,7 @@ public class Player : Blob
 		killer.kills++;
 		killer.killsThisLife++;
 		controller.killsThisLife = 0;
+		killer.level = Mathf.Min(killer.level + 1, PlayerStats.GetMaxPlayerLevel());
 		if (killedByLocalPlayer)
 		{
 			KillCountUI.instance.UpdateKillCount(killer.kills);

@@ -16,6 +16,7 @@ public class UIPlayerSkills : MonoBehaviour
 	void Awake()
 	{
 		Instance = this;
+		toolTip.SetActive(false);
 	}
 
 	/// <summary>

@@ -31,27 +31,66 @@ public class CombatTests
 		return pickup;
 	}
 
+	static void Click(string a_button) => HUDManager.instance.transform.Find(a_button).GetComponent<Button>().OnPointerClick(null);
+
 	[Fact]
-	public void AbilitiesFireWithTheirTablesAndMetaModifierThenCoolDown()
+	public void AbilityButtonsFireTheLocalPlayersAbilitiesWithTheirTablesAndMetaModifierThenCoolDown()
 	{
 		StartWithTables();
 		Own("Ability_Heal_1");
 		P.TakeDamage(60f, Scene.bot, Player.DamageTypes.SpikeAttack);
-		Assert.True(Scene.player.healAbility.TryActivate());
+		Click("HealButton");
 		Assert.Equal(62f, P.health, 3);
 		Assert.True(P.GetComponentInChildren<ParticleSystem>().isPlaying);
 		Assert.Equal("Pickup_Health_Activate", AudioController.lastPlayed);
-		Assert.False(Scene.player.healAbility.TryActivate());
+		Click("HealButton");
 		Assert.Equal(62f, P.health, 3);
 
-		Scene.Set(Scene.player.shieldAbility, "damageReduction", 0.25f);
-		Assert.True(Scene.player.shieldAbility.TryActivate());
-		Assert.True(Scene.player.counterAbility.TryActivate());
+		Click("ShieldButton");
+		Click("CounterButton");
 		Assert.Equal("Player_Ability_Parry", AudioController.lastPlayed);
 		Assert.True(P.isCountering);
-		Assert.Equal(0.25f, P.shieldDamageReduction);
+		Assert.Equal(0.5f, P.shieldDamageReduction);
 		Assert.False(Scene.player.shieldAbility.TryActivate());
 		Assert.False(Scene.player.counterAbility.TryActivate());
+	}
+
+	[Fact]
+	public void CounteredHitHurtsAndStunsTheAttackerWhoseAttackAndAbilitiesDoNothingTillItEnds()
+	{
+		StartWithTables();
+		Scene.player.mySkillTree.AddSkill(SkillType.Reach);
+		Scene.bot.counterAbility.TryActivate();
+		AttackButton.instance.OnPointerDown(null);
+		TestGame.Frames(6);
+		AttackButton.instance.OnPointerUp(null);
+		TestGame.Frames(1);
+		Assert.Equal(100f, Scene.botBlob.health);
+		Assert.Equal(95f, P.health);
+		AttackButton.instance.OnPointerDown(null);
+		TestGame.Frames(6);
+		Assert.Equal(0, Scene.player.mySkillTree.GetChargeSkill().currentCharge);
+		Click("HealButton");
+		Assert.Equal(95f, P.health);
+		TestGame.Frames(12);
+		Assert.Equal(1, Scene.player.mySkillTree.GetChargeSkill().currentCharge);
+		Click("HealButton");
+		Assert.Equal(100f, P.health);
+	}
+
+	[Fact]
+	public void PlayerStartsWithItsArtAndItsDeathStopsItsSpikeDrop()
+	{
+		StartWithTables();
+		Assert.Same(P.transform, P.artContainer.transform.parent);
+		SkillTree tree = Scene.player.mySkillTree;
+		tree.AddSkill(SkillType.SpikeDrop);
+		tree.ChargingAttackUpdate(0.6f);
+		tree.ChargingAttackRelease();
+		TestGame.Frames(2, 0.15f);
+		P.TakeDamage(1e5f, Scene.bot, Player.DamageTypes.SpikeAttack);
+		TestGame.Frames(8, 0.15f);
+		Assert.Equal(90f, Scene.botBlob.health);
 	}
 
 	[Fact]
@@ -75,7 +114,6 @@ public class CombatTests
 		StartWithTables();
 		Own("Ability_Shield_2");
 		Own("Ability_Counter_3");
-		Scene.Set(Scene.player.shieldAbility, "damageReduction", 0.5f);
 		Scene.player.shieldAbility.TryActivate();
 		Scene.player.counterAbility.TryActivate();
 		P.TakeDamage(40f, Scene.bot, Player.DamageTypes.SpikeAttack);

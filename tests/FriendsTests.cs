@@ -68,11 +68,9 @@ public class FriendsTests
 		Tick();
 		PlayfabManager.instance.inventory.Add(new ItemInstance { ItemId = "Colour_Red" });
 
-		GameObject ui = Make("UI"), row = Engine.NewPrefab("Row"), blob = Engine.NewPrefab("Blob"), m = Make("Menu", ui), r = Make("Room", ui), f = Make("Fade", ui);
+		GameObject ui = Make("UI"), row = Engine.NewPrefab("Row"), blob = Resources.Load<GameObject>("Art/Blob"), m = Make("Menu", ui), r = Make("Room", ui), f = Make("Fade", ui);
 		Set(row.AddComponent<FriendListElement>(), "nameText", Ui<Text>(row, "N"), "onlineIcon", Make("On", row));
 		menu = Set(m.AddComponent<InviteFriendMenu>(), "friendtListParent", Make("List", m).transform, "friendListItem", row, "tip", Ui<Text>(m, "Tip"), "refreshButton", Ui<Button>(m, "R"));
-		Set(blob.AddComponent<ArtContainer>(), "weaponSlot", Make("W", blob).transform, "hatSlot", Make("H", blob).transform, "faceSlot", Make("F", blob).transform,
-			"tailSlot", Make("T", blob).transform, "innerRenderer", Ui<Renderer>(blob, "In"), "outerRenderer", Ui<Renderer>(blob, "Out"));
 		for (int i = 0; i < 3; i++)
 		{
 			GameObject p = Make("P", r);

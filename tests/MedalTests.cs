@@ -78,7 +78,7 @@ public class MedalTests
 		me = Re(me);
 		Kill(b, Scene.player);
 		for (int i = 0; i < 2; i++) { b = Re(b); Kill(b, Scene.player); }
-		Assert.Equal(new[] { "Bladestorm", "Comeback2", "Revenge", "KingSlayer", "KillChain2", "KillStreak3", "KillChain3" }, Shown);
+		Assert.Equal(new[] { "Bladestorm", "Comeback2", "Revenge", "KingSlayer", "GiantSlayer", "KillChain2", "KillStreak3", "KillChain3" }, Shown);
 		Assert.Equal(new[] { 3, 2 }, new[] { N("Bladestorm"), N("KingSlayer") });
 		Engine.Tick(9.5f);
 		for (int i = 0; i < 2; i++) { b = Re(b); Kill(b, Scene.player); }
@@ -95,14 +95,15 @@ public class MedalTests
 		Player me = Scene.playerBlob, b = Scene.botBlob;
 		Flag.playerHoldingFlag = b;
 		Scene.bot.level = 3;
-		Scene.bot.wasStunnedDuringLastDeath = true;
 		me.TakeDamage(90f, Scene.bot, Player.DamageTypes.SpikeAttack);
+		me.RpcCounterActivate(1f);
+		me.TakeDamage(1f, Scene.bot, Player.DamageTypes.SpikeAttack);
 		Kill(b, Scene.player);
-		Assert.Equal(new[] { "Bladestorm", "Survivor", "Offense", "GiantSlayer", "StunKill", "FirstKill" }, Shown);
+		Assert.Equal(new[] { "Parry", "Bladestorm", "Survivor", "Offense", "GiantSlayer", "StunKill", "FirstKill" }, Shown);
 		Earned.Clear();
 		b = Re(b);
+		Engine.Tick(1f);
 		Flag.playerHoldingFlag = me;
-		Scene.bot.wasStunnedDuringLastDeath = false;
 		Scene.player.level = 5;
 		me.AddHealthInstantly(1000f);
 		Kill(b, Scene.player);

@@ -67,6 +67,36 @@ public class SkillTests
 	}
 
 	[Fact]
+	public void LevelOneGivesAPickAndEachKillALevelAndAPickUpToTheTopLevel()
+	{
+		TestGame.Start();
+		Assert.False(UIPlayerSkills.Instance.toolTip.activeSelf);
+		Assert.Equal("Reach,Spin,Spike Drop", Shown);
+		Scene.skillButtons[0].OnPointerDown(null);
+		Scene.skillButtons[0].OnPointerUp(null);
+		Assert.Equal("", Shown);
+		Scene.botBlob.TakeDamage(1e5f, Scene.player, Player.DamageTypes.ReachAttack);
+		Assert.Equal(2, Scene.player.level);
+		Assert.Equal(3, Shown.Split(',').Length);
+		Scene.player.level = 5;
+		Player other = Scene.BuildPlayer(true, 1);
+		other.controller.gameObject.SetActive(true);
+		TestGame.Frames(1);
+		other.TakeDamage(1e5f, Scene.player, Player.DamageTypes.ReachAttack);
+		Assert.Equal(5, Scene.player.level);
+		Assert.Equal(4, T.skillsToAdd);
+	}
+
+	[Fact]
+	public void DamageBoostRaisesTheDamageTheControllerDeals()
+	{
+		Pick(Reach, DamageBoost);
+		Hold(0.6f);
+		T.ChargingAttackRelease();
+		Assert.Equal(83.5f, BotHp, 3);
+	}
+
+	[Fact]
 	public void MaxedTypesAreNeverOffered()
 	{
 		Pick(Spin, HealthBoost, HealthBoost, HealthBoost);
@@ -144,22 +174,27 @@ public class SkillTests
 	}
 
 	[Fact]
-	public void SpikesDropEveryIntervalUntilTheDurationWithHudOff()
+	public void AttackButtonChargesWhileHeldAndSpikesDropUntilTheDurationWithHudOff()
 	{
 		Pick(SpikeDrop);
-		Hold(0.3f);
+		AttackButton.instance.OnPointerDown(null);
+		TestGame.Frames(3);
 		Assert.Equal(0.6f, fill.fillAmount, 3);
-		Hold(0.6f);
+		TestGame.Frames(3);
 		Assert.Equal("1", text.text);
-		Assert.True(T.ChargingAttackRelease());
+		AttackButton.instance.OnPointerUp(null);
+		TestGame.Frames(1);
 		Assert.False(HudOn);
+		AttackButton.instance.OnPointerDown(null);
 		TestGame.Frames(6, 0.15f);
 		Assert.Equal(70f, BotHp);
 		Assert.False(HudOn);
 		TestGame.Frames(1, 0.15f);
 		Assert.True(HudOn);
-		TestGame.Frames(4, 0.15f);
+		AttackButton.instance.OnPointerUp(null);
+		TestGame.Frames(8, 0.15f);
 		Assert.Equal(70f, BotHp);
+		Assert.Equal(0, T.GetChargeSkill().currentCharge);
 	}
 
 	[Fact]
@@ -218,9 +253,10 @@ public class SkillTests
 		T.ChargingAttackRelease();
 		TestGame.Frames(1);
 		Assert.Equal(91f, BotHp, 3);
-		s.OnAttackCancelled();
+		Scene.playerBlob.TakeDamage(1e5f, Scene.bot, Player.DamageTypes.SpikeAttack);
 		TestGame.Frames(10);
 		Assert.Equal(91f, BotHp, 3);
+		Assert.True(HudOn);
 	}
 
 	[Fact]

@@ -9,6 +9,7 @@ namespace UnityEngine.EventSystems
 
 	public interface IPointerDownHandler { void OnPointerDown(PointerEventData eventData); }
 	public interface IPointerUpHandler { void OnPointerUp(PointerEventData eventData); }
+	public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
 	public interface IPointerExitHandler { void OnPointerExit(PointerEventData eventData); }
 	public interface IBeginDragHandler { void OnBeginDrag(PointerEventData eventData); }
 	public interface IEndDragHandler { void OnEndDrag(PointerEventData eventData); }

@@ -4,7 +4,8 @@ namespace Warrior.Ability
 {
 	/// <summary>
 	/// Base of a controller's abilities: fired through TryActivate once its cooldown (from the
-	/// ability's stats at the controller's level) has passed since the last use.
+	/// ability's stats at the controller's level) has passed since the last use, unless the controller
+	/// is stunned.
 	/// </summary>
 	[System.Serializable]
 	public abstract class Ability
@@ -21,11 +22,12 @@ namespace Warrior.Ability
 		private float cooldownStartTime = float.MinValue;
 
 		/// <summary>
-		/// Fires the ability unless it is still cooling down; returns whether it fired.
+		/// Fires the ability unless it is still cooling down or the controller is stunned; returns
+		/// whether it fired.
 		/// </summary>
 		public bool TryActivate(bool a_isAimed = false)
 		{
-			if (Time.time < cooldownStartTime + GetCooldown())
+			if (playerController.isStunned || Time.time < cooldownStartTime + GetCooldown())
 			{
 				return false;
 			}
