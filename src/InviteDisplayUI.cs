@@ -429,6 +429,7 @@ public class InviteDisplayUI : MonoBehaviour
     public void ChangedRoomHost()
     {
         CancelInvoke("HostTipText");
+        CancelInvoke("ResetStatus");
         tipText.gameObject.SetActive(false);
         backButton.gameObject.SetActive(true);
     }

@@ -34,10 +34,15 @@ public class PlayerController : Controller
 
 	/// <summary>
 	/// Charges the attack with the time the attack button has been held, and releases it once when the button is let
-	/// go. While stunned the attack does nothing.
+	/// go. While stunned the attack does nothing; with no living blob the held time is dropped too.
 	/// </summary>
 	private void CheckInput()
 	{
+		if (controlledPlayer == null || controlledPlayer.isDead)
+		{
+			attackHeldTime = 0f;
+			return;
+		}
 		if (isStunned)
 		{
 			return;

@@ -79,18 +79,22 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void PlayerStartsWithItsArtAndItsDeathStopsItsSpikeDrop()
+	public void PlayerStartsWithItsArtAndItsDeathCancelsItsHeldAttack()
 	{
 		StartWithTables();
 		Assert.Same(P.transform, P.artContainer.transform.parent);
 		SkillTree tree = Scene.player.mySkillTree;
 		tree.AddSkill(SkillType.SpikeDrop);
-		tree.ChargingAttackUpdate(0.6f);
-		tree.ChargingAttackRelease();
-		TestGame.Frames(2, 0.15f);
+		AttackButton.instance.OnPointerDown(null);
+		TestGame.Frames(6);
+		Assert.Equal(1, tree.GetChargeSkill().currentCharge);
 		P.TakeDamage(1e5f, Scene.bot, Player.DamageTypes.SpikeAttack);
+		Assert.Equal(0, tree.GetChargeSkill().currentCharge);
+		TestGame.Frames(8);
+		AttackButton.instance.OnPointerUp(null);
 		TestGame.Frames(8, 0.15f);
-		Assert.Equal(90f, Scene.botBlob.health);
+		Assert.Equal(0, tree.GetChargeSkill().currentCharge);
+		Assert.Equal(100f, Scene.botBlob.health);
 	}
 
 	[Fact]

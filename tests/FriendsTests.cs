@@ -227,14 +227,12 @@ public class FriendsTests
 	{
 		Friend hal = Guest();
 		room.ClickState();
-		Tick(3.05f);
+		Tick(1.05f);
 		hal.Send(new MessageGameReject());
-		string tip = Tip.text;
-		Tick(1f);
+		Tick(4f);
 		Assert.True(FM.isRoomHost);
 		Assert.False(On(Tip));
 		Assert.True(Back);
-		Assert.Equal(tip, Tip.text);
 		Assert.Equal("START teal", Button);
 		Assert.Equal("Podium_Empty waiting", Pod(1));
 	}
