@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class BotControllerStats
@@ -96,43 +97,43 @@ public class BotControllerStats
                 lines[i] = lines[i].Split(new char[] { '\t' })[1];
             }
 
-            // int.Parse and float.Parse use the current culture. A profile written with '.'
-            // decimals can fail or misparse on a machine whose decimal separator is ','.
-            eloRating = int.Parse(lines[(int)CSVColumns.EloRating]);
-            profileLevel = int.Parse(lines[(int)CSVColumns.ProfileLevel]);
-            fleePriority = float.Parse(lines[(int)CSVColumns.FleePriority]);
-            attackPriority = float.Parse(lines[(int)CSVColumns.AttackPriority]);
-            pickupPriority = float.Parse(lines[(int)CSVColumns.PickupPriority]);
-            detectionDistance = float.Parse(lines[(int)CSVColumns.DetectionDistance]);
-            minHealthDifferenceToFlee = float.Parse(lines[(int)CSVColumns.MinHealthDistanceToFlee]);
-            maxHealthDifferenceToFlee = float.Parse(lines[(int)CSVColumns.MaxHealthDistanceToFlee]);
-            healthDetectionInaccuracy = float.Parse(lines[(int)CSVColumns.HealthDetectionInaccuracy]);
-            groupCheckRadius = float.Parse(lines[(int)CSVColumns.GroupCheckRadius]);
-            groupCheckNumber = int.Parse(lines[(int)CSVColumns.GroupCheckNumber]);
-            timeStuckInWallBeforeMovingAway = float.Parse(lines[(int)CSVColumns.TimeStuckInWallBeforeMovingAway]);
-            targetUpdatesToSkipAfterBeingStuckInWall = int.Parse(lines[(int)CSVColumns.TargetUpdatesToSkipAfterBeingStuckInWall]);
-            minDelayBeforeAttack = float.Parse(lines[(int)CSVColumns.MinDelayBeforeAttack]);
-            maxDelayBeforeAttack = float.Parse(lines[(int)CSVColumns.MaxDelayBeforeAttack]);
-            maxHealthPercentToUseHeal = float.Parse(lines[(int)CSVColumns.MaxHealthPercentToUseHeal]);
-            maxRangeToUseShield = float.Parse(lines[(int)CSVColumns.MaxRangeToUseShield]);
-            maxRangeToUseCounter = float.Parse(lines[(int)CSVColumns.MaxRangeToUseCounter]);
-            maxRangeToUseDash = float.Parse(lines[(int)CSVColumns.MaxRangeToUseDash]);
-            maxRangeToUseSlam = float.Parse(lines[(int)CSVColumns.MaxRangeToUseSlam]);
-            maxRangeToUseFireball = float.Parse(lines[(int)CSVColumns.MaxRangeToUseFireball]);
-            maxRangeToUseHook = float.Parse(lines[(int)CSVColumns.MaxRangeToUseHook]);
-            minDotAngleToUseFireball = float.Parse(lines[(int)CSVColumns.MinDotAngleToUseFireball]);
-            minDotAngleToUseHook = float.Parse(lines[(int)CSVColumns.MinDotAngleToUseHook]);
-            maxHealthPercentToUseHealthPickup = float.Parse(lines[(int)CSVColumns.MaxHealthPercentToUseHealthPickup]);
-            minRangeToUseBomb = float.Parse(lines[(int)CSVColumns.MinRangeToUseBomb]);
-            maxRangeToUseBomb = float.Parse(lines[(int)CSVColumns.MaxRangeToUseBomb]);
-            minDotAngleToUseBomb = float.Parse(lines[(int)CSVColumns.MinDotAngleToUseBomb]);
-            onKillEmoteChance = float.Parse(lines[(int)CSVColumns.OnKillEmoteChance]);
-            onDeathEmoteChance = float.Parse(lines[(int)CSVColumns.OnDeathEmoteChance]);
-            playerStatsIndex = int.Parse(lines[(int)CSVColumns.PlayerStatsIndex]);
-            eloCosmeticVariance = int.Parse(lines[(int)CSVColumns.EloCosmeticVariance]);
-            profileLevelCosmeticVariance = int.Parse(lines[(int)CSVColumns.ProfileLevelVariance]);
-            grassLoseTargetChance = float.Parse(lines[(int)CSVColumns.GrassLoseTargetChance]);
-            timeAfterDeathWallDamageToFocusCenter = float.Parse(lines[(int)CSVColumns.TimeAfterDeathWallDamageToFocusCenter]);
+            // Title data is written with '.' decimals, so it is read the same on every machine,
+            // whatever its culture.
+            eloRating = int.Parse(lines[(int)CSVColumns.EloRating], CultureInfo.InvariantCulture);
+            profileLevel = int.Parse(lines[(int)CSVColumns.ProfileLevel], CultureInfo.InvariantCulture);
+            fleePriority = float.Parse(lines[(int)CSVColumns.FleePriority], CultureInfo.InvariantCulture);
+            attackPriority = float.Parse(lines[(int)CSVColumns.AttackPriority], CultureInfo.InvariantCulture);
+            pickupPriority = float.Parse(lines[(int)CSVColumns.PickupPriority], CultureInfo.InvariantCulture);
+            detectionDistance = float.Parse(lines[(int)CSVColumns.DetectionDistance], CultureInfo.InvariantCulture);
+            minHealthDifferenceToFlee = float.Parse(lines[(int)CSVColumns.MinHealthDistanceToFlee], CultureInfo.InvariantCulture);
+            maxHealthDifferenceToFlee = float.Parse(lines[(int)CSVColumns.MaxHealthDistanceToFlee], CultureInfo.InvariantCulture);
+            healthDetectionInaccuracy = float.Parse(lines[(int)CSVColumns.HealthDetectionInaccuracy], CultureInfo.InvariantCulture);
+            groupCheckRadius = float.Parse(lines[(int)CSVColumns.GroupCheckRadius], CultureInfo.InvariantCulture);
+            groupCheckNumber = int.Parse(lines[(int)CSVColumns.GroupCheckNumber], CultureInfo.InvariantCulture);
+            timeStuckInWallBeforeMovingAway = float.Parse(lines[(int)CSVColumns.TimeStuckInWallBeforeMovingAway], CultureInfo.InvariantCulture);
+            targetUpdatesToSkipAfterBeingStuckInWall = int.Parse(lines[(int)CSVColumns.TargetUpdatesToSkipAfterBeingStuckInWall], CultureInfo.InvariantCulture);
+            minDelayBeforeAttack = float.Parse(lines[(int)CSVColumns.MinDelayBeforeAttack], CultureInfo.InvariantCulture);
+            maxDelayBeforeAttack = float.Parse(lines[(int)CSVColumns.MaxDelayBeforeAttack], CultureInfo.InvariantCulture);
+            maxHealthPercentToUseHeal = float.Parse(lines[(int)CSVColumns.MaxHealthPercentToUseHeal], CultureInfo.InvariantCulture);
+            maxRangeToUseShield = float.Parse(lines[(int)CSVColumns.MaxRangeToUseShield], CultureInfo.InvariantCulture);
+            maxRangeToUseCounter = float.Parse(lines[(int)CSVColumns.MaxRangeToUseCounter], CultureInfo.InvariantCulture);
+            maxRangeToUseDash = float.Parse(lines[(int)CSVColumns.MaxRangeToUseDash], CultureInfo.InvariantCulture);
+            maxRangeToUseSlam = float.Parse(lines[(int)CSVColumns.MaxRangeToUseSlam], CultureInfo.InvariantCulture);
+            maxRangeToUseFireball = float.Parse(lines[(int)CSVColumns.MaxRangeToUseFireball], CultureInfo.InvariantCulture);
+            maxRangeToUseHook = float.Parse(lines[(int)CSVColumns.MaxRangeToUseHook], CultureInfo.InvariantCulture);
+            minDotAngleToUseFireball = float.Parse(lines[(int)CSVColumns.MinDotAngleToUseFireball], CultureInfo.InvariantCulture);
+            minDotAngleToUseHook = float.Parse(lines[(int)CSVColumns.MinDotAngleToUseHook], CultureInfo.InvariantCulture);
+            maxHealthPercentToUseHealthPickup = float.Parse(lines[(int)CSVColumns.MaxHealthPercentToUseHealthPickup], CultureInfo.InvariantCulture);
+            minRangeToUseBomb = float.Parse(lines[(int)CSVColumns.MinRangeToUseBomb], CultureInfo.InvariantCulture);
+            maxRangeToUseBomb = float.Parse(lines[(int)CSVColumns.MaxRangeToUseBomb], CultureInfo.InvariantCulture);
+            minDotAngleToUseBomb = float.Parse(lines[(int)CSVColumns.MinDotAngleToUseBomb], CultureInfo.InvariantCulture);
+            onKillEmoteChance = float.Parse(lines[(int)CSVColumns.OnKillEmoteChance], CultureInfo.InvariantCulture);
+            onDeathEmoteChance = float.Parse(lines[(int)CSVColumns.OnDeathEmoteChance], CultureInfo.InvariantCulture);
+            playerStatsIndex = int.Parse(lines[(int)CSVColumns.PlayerStatsIndex], CultureInfo.InvariantCulture);
+            eloCosmeticVariance = int.Parse(lines[(int)CSVColumns.EloCosmeticVariance], CultureInfo.InvariantCulture);
+            profileLevelCosmeticVariance = int.Parse(lines[(int)CSVColumns.ProfileLevelVariance], CultureInfo.InvariantCulture);
+            grassLoseTargetChance = float.Parse(lines[(int)CSVColumns.GrassLoseTargetChance], CultureInfo.InvariantCulture);
+            timeAfterDeathWallDamageToFocusCenter = float.Parse(lines[(int)CSVColumns.TimeAfterDeathWallDamageToFocusCenter], CultureInfo.InvariantCulture);
         }
     }
 
@@ -208,13 +209,14 @@ public class BotControllerStats
 
             int tempEloDis = Mathf.Abs(botStats[i].eloRating - botEloToFind);
             // On equal distances the strict comparison keeps the earlier, lower-rated profile and
-            // then breaks. For example, a target of 1100 between 1000 and 1200 picks 1000.
+            // goes on, so a profile sharing a rating does not end the scan. For example, a target of
+            // 1100 between 1000 and 1200 picks 1000.
             if (tempEloDis < disToBestBotConfig)
             {
                 disToBestBotConfig = tempEloDis;
                 closestBotConfig = botStats[i];
             }
-            else //since the elo configs are sorted, and we are sure the closestbot is found, return the closestBotConfig
+            else if (tempEloDis > disToBestBotConfig) //since the elo configs are sorted, and we are sure the closestbot is found, return the closestBotConfig
             {
                 break;
             }

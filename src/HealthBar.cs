@@ -3,7 +3,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Drives three stacked fill images: main shows current health, increase previews a pending gain,
-/// decrease shows a fading loss. A target of 0 means no lerp or fade is running.
+/// decrease shows a fading loss. A target of 0 means no lerp or fade is running, but for the fade of
+/// a loss to 0 health.
 /// </summary>
 public class HealthBar : MonoBehaviour
 {
@@ -145,8 +146,9 @@ public class HealthBar : MonoBehaviour
 
     protected virtual void Update()
     {
-        // Nothing animates while the target is 0, including after a fade or lerp has finished.
-        if (lerpTargetAmountHealth != 0)
+        // Nothing animates while the target is 0, including after a fade or lerp has finished, but
+        // a loss to 0 health still fades its trail out.
+        if (lerpTargetAmountHealth != 0 || (lerpCurrentAmountHealth == 0 && healthBarDecreaseColor.a > 0))
         {
             if (IsLerpingUp())
             {

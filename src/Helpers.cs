@@ -7,7 +7,6 @@ using UnityEngine;
 /// </summary>
 public static class Helpers
 {
-	public static Vector3 Vec3One = Vector3.one;
 	public static Vector3 Vec3Zero = Vector3.zero;
 
 	/// <summary>

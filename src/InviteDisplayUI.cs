@@ -32,6 +32,7 @@ public class InviteDisplayUI : MonoBehaviour
     private GameFriendInfo tempGameFriendInfo;
     private int defaultPodiumLength = 5;
     private int podiumLength;
+    private bool onboarding;
 
     private enum ButtonType
     {
@@ -83,9 +84,9 @@ public class InviteDisplayUI : MonoBehaviour
     private void OnEnable()
     {
         FriendsManager.UpdateStatusCallBack += UpdateStatus;
-        // A tutorial stat below 4 counts as onboarding, and the back button is hidden so the
+        // A tutorial stat below 4 counts as onboarding, and the back button stays hidden so the
         // player cannot leave the ready room.
-        bool onboarding = PlayerProfile.GetStat(PlayerProfile.Stats.HasPlayedTutorial) < 4;
+        onboarding = PlayerProfile.GetStat(PlayerProfile.Stats.HasPlayedTutorial) < 4;
         backButton.gameObject.SetActive(!onboarding);
         ResetStatusButton(FriendsManager.Instance.isRoomHost ? ButtonType.START : ButtonType.CANCEL);
         
@@ -272,9 +273,9 @@ public class InviteDisplayUI : MonoBehaviour
         }
         else
         {
-            // Assumes the local player was found in the list above; if not, the field still holds
-            // the last match or is null.
-            if (tempGameFriendInfo.status == ChatManager.UserStatus.READY_GAME)
+            // The local player's own entry, found anew; a guest not yet in the list is shown READY.
+            tempGameFriendInfo = readyInfoList.Find(a => a.userID == PlayfabManager.instance.UserID);
+            if (tempGameFriendInfo != null && tempGameFriendInfo.status == ChatManager.UserStatus.READY_GAME)
             {
                 ResetStatusButton(ButtonType.CANCEL);
             }
@@ -326,6 +327,11 @@ public class InviteDisplayUI : MonoBehaviour
         if (FriendsManager.Instance.isRoomHost)
         {
             FriendsManager.Instance.StartGame();
+        }
+        else if (tempGameFriendInfo == null)
+        {
+            // A guest not yet in the room's list has nothing to ready.
+            return;
         }
         else if (tempGameFriendInfo.status != ChatManager.UserStatus.READY_GAME)
         {
@@ -385,12 +391,12 @@ public class InviteDisplayUI : MonoBehaviour
             case ButtonType.START:
                 statusText.text = "<color=#0C9440FF>START</color>";
                 statusImage.sprite = loadSprite("MM_btn_teal");
-                backButton.gameObject.SetActive(true);
+                backButton.gameObject.SetActive(!onboarding);
                 break;
             case ButtonType.READY:
                 statusText.text = "<color=#0C9440FF>READY</color>";
                 statusImage.sprite = loadSprite("MM_btn_teal");
-                backButton.gameObject.SetActive(true);
+                backButton.gameObject.SetActive(!onboarding);
                 break;
             case ButtonType.CANCEL:
                 statusText.text = "<color=#9C571BFF>CANCEL</color>";
@@ -431,6 +437,6 @@ public class InviteDisplayUI : MonoBehaviour
         CancelInvoke("HostTipText");
         CancelInvoke("ResetStatus");
         tipText.gameObject.SetActive(false);
-        backButton.gameObject.SetActive(true);
+        backButton.gameObject.SetActive(!onboarding);
     }
 }

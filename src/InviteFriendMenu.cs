@@ -76,12 +76,14 @@ public class InviteFriendMenu : MonoBehaviour
 
         if (ChatManager.Instance.IsChatOnline())
         {
-            // Indexes friendsList by row, so it relies on the friend list being no shorter than
-            // when the rows were made.
+            // Rows past the end of a friend list that has shrunk since they were made are hidden.
             for (int i = 0; i < friendListElements.Count; i++)
             {
-                friendListElements[i].gameObject.SetActive(true);
-                friendListElements[i].SetFriendInfo(friendsList[i]);
+                friendListElements[i].gameObject.SetActive(i < friendsList.Count);
+                if (i < friendsList.Count)
+                {
+                    friendListElements[i].SetFriendInfo(friendsList[i]);
+                }
             }
         }
         else

@@ -15,8 +15,7 @@ public class MedalsManager : MonoBehaviour
     internal Dictionary<string, int> medalsObtainedThisGame = new Dictionary<string, int>();
 
     /// <summary>
-    /// Starts at zero and is set to -1 on a kill, so the next death brings it back to 0 rather than
-    /// 1.
+    /// The deaths since the last kill (or the match start); a kill sets it back to 0.
     /// </summary>
     int deathsWithoutKill;
     Controller lastKiller;
@@ -232,7 +231,7 @@ public class MedalsManager : MonoBehaviour
         // This runs before the reset, so the deaths since the last kill are measured. Example: 3
         // deaths then a kill passes 3.
         CheckForMedal(MedalTypes.Comeback, deathsWithoutKill);
-        deathsWithoutKill = -1;
+        deathsWithoutKill = 0;
 
         if (lastKiller != null && lastKiller == a_victim)
         {

@@ -29,7 +29,7 @@ public class PulseScaler : MonoBehaviour
 	{
 		myTrans = transform;
 		origScale = myTrans.localScale;
-		scaleDiff = Helpers.Vec3One*scaleMult - origScale;
+		scaleDiff = origScale*scaleMult - origScale;
 	}
 
 	/// <summary>

@@ -340,14 +340,19 @@ public class SkillTree
 			choices.Add(skill);
 			++numberOfValidCurrentSkills;
 		}
-		// Fills the list up to three with random types that are not taken and not maxed. If fewer
-		// valid types exist, the while loop never ends.
+		// Fills the list up to three with random types that are not taken and not maxed, and stops
+		// early when no such type is left.
+		System.Predicate<SkillType> cannotBeOffered = a_type => choices.Contains(a_type) || Helpers.ArrayContains(forcedInitialSkills, a_type) || CalculateActiveOfType(a_type) >= allSkillsDictionary[a_type].Count;
 		for(int i = numberOfValidCurrentSkills; i < NUMBER_OF_UPGRADE_CHOICES; ++i)
 		{
+			if(System.Array.TrueForAll((SkillType[])System.Enum.GetValues(typeof(SkillType)), cannotBeOffered))
+			{
+				break;
+			}
             SkillType type = (SkillType)UnityEngine.Random.Range(0, SkillType.GetNames(typeof(SkillType)).Length);
 			// Charged types never come from the random fill; they only enter the choices through
 			// the first pick or through owned levels.
-			while(choices.Contains(type) || Helpers.ArrayContains(forcedInitialSkills, type) || CalculateActiveOfType(type) >= allSkillsDictionary[type].Count)
+			while(cannotBeOffered(type))
 			{
                 type = (SkillType)UnityEngine.Random.Range(0, SkillType.GetNames(typeof(SkillType)).Length);
             }

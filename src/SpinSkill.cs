@@ -194,6 +194,7 @@ public class SpinSkill : ButtonChargeSkill
 	{
 		PhotonNetwork.Destroy(spinObject.gameObject.GetComponent<PhotonView>());
 		isSpinning = false;
+		controller.SetUsingAbilitySpeedMult(player, 1f);
 		if(!controller.isBot)
 		{
 			HUDManager.instance.SetButtonsEnabled(true);

@@ -256,6 +256,10 @@ public class CombatTests
 		TestGame.Frames(3);
 		Assert.Equal(0.9f, Img("healthBarMain").fillAmount, 3);
 		Assert.Equal(90f, P.healthBar.currentHealth, 3);
+		Scene.botBlob.TakeDamage(1e5f, Scene.player, Player.DamageTypes.SpikeAttack);
+		Assert.Equal(1f, Img("healthBarDecrease", Scene.botBlob).fillAmount, 3);
+		TestGame.Frames(11);
+		Assert.True(Img("healthBarDecrease", Scene.botBlob).color.a <= 0f);
 	}
 
 	[Fact]

@@ -94,9 +94,10 @@ public class FriendsTests
 		return bob;
 	}
 
-	static Friend Guest()
+	static Friend Guest(int a_tutorial = 4)
 	{
 		Friend hal = Start("Hal");
+		PlayerPrefs.SetInt(K.hasPlayedTutorial, a_tutorial);
 		hal.Send(new MessageGame("R1", ActionType.INVITE_GAME));
 		FM.AcceptInvite();
 		Assert.Equal("ACCEPT_GAME R1", hal.Last);
@@ -160,6 +161,10 @@ public class FriendsTests
 		bob.client.SetOnlineStatus((int)ChatManager.UserStatus.READY_GAME);
 		Tick();
 		Assert.Equal("Bob+,Carl-", Rows());
+		FM.FriendsList.RemoveAll(a_friend => a_friend.userName == "Carl"); // removed while the menu is open
+		bob.client.SetOnlineStatus((int)ChatManager.UserStatus.ONLINE);
+		Tick();
+		Assert.Equal("Bob+", Rows());
 	}
 
 	[Fact]
@@ -188,6 +193,10 @@ public class FriendsTests
 	[Fact]
 	public void GuestReadyCountsDownToCancelAndCancelUnreadies()
 	{
+		Start("Hal");
+		Show(room); // before the guest is in the list
+		room.ClickState();
+		Assert.Equal("READY teal", Button);
 		Friend hal = Guest();
 		Assert.Equal("READY teal", Button);
 		room.ClickState();
@@ -222,17 +231,20 @@ public class FriendsTests
 		Assert.True(mainMenu.activeSelf);
 	}
 
-	[Fact]
-	public void GuestWhoseHostLeavesBecomesTheHost()
+	[Theory]
+	[InlineData(4, true)]
+	[InlineData(0, false)] // onboarding
+	public void GuestWhoseHostLeavesBecomesTheHost(int a_tutorial, bool a_canLeave)
 	{
-		Friend hal = Guest();
+		Friend hal = Guest(a_tutorial);
+		Assert.Equal(a_canLeave, Back);
 		room.ClickState();
 		Tick(1.05f);
 		hal.Send(new MessageGameReject());
 		Tick(4f);
 		Assert.True(FM.isRoomHost);
 		Assert.False(On(Tip));
-		Assert.True(Back);
+		Assert.Equal(a_canLeave, Back);
 		Assert.Equal("START teal", Button);
 		Assert.Equal("Podium_Empty waiting", Pod(1));
 	}

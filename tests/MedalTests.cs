@@ -170,7 +170,10 @@ public class MedalTests
 	public void LoginLoadsOneBotProfilePerKeyAndPicksTheClosestToTheLocalElo()
 	{
 		Bots.Clear();
-		TestGame.Start();
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try { TestGame.Start(); }
+		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
 		Assert.Equal(3, Bots.Count);
 		int Elo(int a_elo, bool a_tutorial = false)
 		{
@@ -179,6 +182,10 @@ public class MedalTests
 			return BotControllerStats.GetBotStats().eloRating;
 		}
 		Assert.Equal(new[] { -1000, 1000, 1000, 1400, 1400 }, new[] { Elo(1400, true), Elo(0), Elo(1200), Elo(1201), Elo(9000) });
+		Assert.Equal(0.5f, BotControllerStats.GetBotStats().fleePriority);
+		BotControllerStats.ReadTitleData(); // every profile twice
+		Assert.Equal(new[] { 1400, 1400 }, new[] { Elo(1400), Elo(1300) });
+		Bots.Clear();
 	}
 
 	[Fact]

@@ -42,11 +42,14 @@ public class SceneBehaviourTests
 		Assert.InRange(hi, 3.49f, 3.5f);
 	}
 
-	[Fact]
-	public void PulseScalerSwingsAroundTheOriginalScaleByTheMultiplier()
+	[Theory]
+	[InlineData(1f)]
+	[InlineData(2f)]
+	public void PulseScalerSwingsAroundTheOriginalScaleByTheMultiplier(float a_scale)
 	{
 		TestGame.Fresh();
 		Transform t = Add<PulseScaler>("Pulse", "scaleMult", 1.2f).transform;
+		t.localScale = new Vector3(a_scale, a_scale, a_scale);
 		float lo = 9f, hi = -9f;
 		for (int i = 0; i < 60; i++)
 		{
@@ -56,8 +59,8 @@ public class SceneBehaviourTests
 			lo = Mathf.Min(lo, s.x);
 			hi = Mathf.Max(hi, s.x);
 		}
-		Assert.InRange(lo, 0.8f, 0.801f);
-		Assert.InRange(hi, 1.199f, 1.2f);
+		Assert.InRange(lo, 0.8f * a_scale, 0.801f * a_scale);
+		Assert.InRange(hi, 1.199f * a_scale, 1.2f * a_scale);
 	}
 
 	[Fact]

@@ -18,6 +18,7 @@ public class SkillTests
 	static float BotHp => Scene.botBlob.health;
 	static bool HudOn => HUDManager.instance.GetComponentsInChildren<Button>().All(b => b.interactable);
 	static int Bars => Scene.playerBlob.statsBar.GetComponentsInChildren<Transform>().Count(t => t.name.StartsWith("Bar"));
+	static float SpeedMult => (float)typeof(Player).GetField("usingAbilitySpeedMult", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Scene.playerBlob);
 	static string Shown => string.Join(",", Scene.skillButtons.Where(b => b.gameObject.activeSelf).Select(b => b.labelText.text));
 
 	static SkillTree Pick(params SkillType[] a_types)
@@ -104,6 +105,10 @@ public class SkillTests
 		T.ResetSkills();
 		foreach (SkillType t in new[] { Spin, Spin, Spin, HealthBoost }) T.AddSkill(t);
 		Assert.True(Offer().SetEquals(new[] { HealthBoost, SpeedBoost, DamageBoost }));
+		foreach (SkillType t in new[] { HealthBoost, HealthBoost, SpeedBoost, SpeedBoost, SpeedBoost }) T.AddSkill(t);
+		System.Threading.Tasks.Task<HashSet<SkillType>> late = System.Threading.Tasks.Task.Run(Offer);
+		Assert.True(late.Wait(5000));
+		Assert.True(late.Result.SetEquals(new[] { DamageBoost }));
 	}
 
 	[Fact]
@@ -234,9 +239,11 @@ public class SkillTests
 		Assert.Equal(94.5f, BotHp, 3);
 		TestGame.Frames(1, 0.15f);
 		Assert.Equal(89f, BotHp, 3);
+		Assert.Equal(0.8f, SpeedMult);
 		TestGame.Frames(9, 0.15f);
 		Assert.Equal(89f, BotHp, 3);
 		Assert.True(HudOn);
+		Assert.Equal(1f, SpeedMult);
 	}
 
 	[Fact]
