@@ -56,7 +56,7 @@ public class InviteDisplayUI : MonoBehaviour
         {
             // Spawns the blob once here so later enables and updates only re-equip it rather than
             // spawning a new one each time.
-            podiumData[i].playerBlob = (ArtContainer)podiumData[i].playerBlobSpawner.GetSpawnedObjectOrSpawnIfNotYetSpawned().GetComponent<ArtContainer>();
+            podiumData[i].playerBlob = podiumData[i].playerBlobSpawner.GetSpawnedObjectOrSpawnIfNotYetSpawned().GetComponent<ArtContainer>();
             if (podiumData[i].onLandPFX)
             {
                 // The prefab reference is replaced by its instance under the podium, so after
@@ -97,7 +97,7 @@ public class InviteDisplayUI : MonoBehaviour
             if(i == 0)
             {
                 Helpers.RemoveAllChildren(podiumExtraData[i].levelIconParent);
-                GameObject lieselGameObject = (GameObject)Instantiate(Global.settings.noRanklevelIconPrefab, podiumExtraData[i].levelIconParent.position, podiumExtraData[i].levelIconParent.rotation, podiumExtraData[i].levelIconParent);
+                GameObject lieselGameObject = Instantiate(Global.settings.noRanklevelIconPrefab, podiumExtraData[i].levelIconParent.position, podiumExtraData[i].levelIconParent.rotation, podiumExtraData[i].levelIconParent);
                 lieselGameObject.GetComponent<LevelIcon>().Populate(PlayerProfile.GetStat(PlayerProfile.Stats.Level), PlayerPrefs.GetString("name"));
 
                 podiumExtraData[i].waiting.gameObject.SetActive(false);
@@ -107,7 +107,7 @@ public class InviteDisplayUI : MonoBehaviour
                 podiumData[i].playerBlob.SwapMaterial(unlockableColour.innerMaterial, unlockableColour.outerMaterial);
 
                 Helpers.RemoveAllChildren(podiumData[i].podiumParent);
-                GameObject podium = (GameObject)Instantiate(Global.settings.podiums[playersEquipment.podium].prefab, podiumData[i].podiumParent);
+                GameObject podium = Instantiate(Global.settings.podiums[playersEquipment.podium].prefab, podiumData[i].podiumParent);
                 Helpers.SetLayerRecursively(podium, podiumData[i].podiumParent.gameObject.layer);
                 podiumData[i].podiumPFX.SetActive(true);
                 podiumData[i].playerBlob.gameObject.SetActive(true);
@@ -119,7 +119,7 @@ public class InviteDisplayUI : MonoBehaviour
                 Helpers.RemoveAllChildren(podiumExtraData[i].levelIconParent);
                 podiumData[i].podiumPFX.SetActive(false);
                 Helpers.RemoveAllChildren(podiumData[i].podiumParent);
-                GameObject podium = (GameObject)Instantiate(Global.settings.emptyPodium, podiumData[i].podiumParent);
+                GameObject podium = Instantiate(Global.settings.emptyPodium, podiumData[i].podiumParent);
                 Helpers.SetLayerRecursively(podium, podiumData[i].podiumParent.gameObject.layer);
             }
         }
@@ -219,14 +219,14 @@ public class InviteDisplayUI : MonoBehaviour
                     podiumExtraData[i].Ready.SetActive(false);
                 }
                 Helpers.RemoveAllChildren(podiumExtraData[i].levelIconParent);
-                GameObject lieselGameObject = (GameObject)Instantiate(Global.settings.noRanklevelIconPrefab, podiumExtraData[i].levelIconParent.position, podiumExtraData[i].levelIconParent.rotation, podiumExtraData[i].levelIconParent);
+                GameObject lieselGameObject = Instantiate(Global.settings.noRanklevelIconPrefab, podiumExtraData[i].levelIconParent.position, podiumExtraData[i].levelIconParent.rotation, podiumExtraData[i].levelIconParent);
                 lieselGameObject.GetComponent<LevelIcon>().Populate(readyInfoList[i].level, readyInfoList[i].userName);
 
                 podiumExtraData[i].waiting.gameObject.SetActive(false);
                 podiumData[i].playerBlob.EquipItems(Global.settings.weaponsSingleHanded[readyInfoList[i].equip.weapon], Global.settings.hats[readyInfoList[i].equip.hat], Global.settings.faces[readyInfoList[i].equip.face], Global.settings.tails[readyInfoList[i].equip.tail]);
 
                 Helpers.RemoveAllChildren(podiumData[i].podiumParent);
-                GameObject podium = (GameObject)Instantiate(Global.settings.podiums[readyInfoList[i].equip.podium].prefab, podiumData[i].podiumParent);
+                GameObject podium = Instantiate(Global.settings.podiums[readyInfoList[i].equip.podium].prefab, podiumData[i].podiumParent);
                 Helpers.SetLayerRecursively(podium, podiumData[i].podiumParent.gameObject.layer);
 
                 UnlockableColour unlockableColour = Global.settings.colours[readyInfoList[i].equip.colour];
@@ -251,7 +251,7 @@ public class InviteDisplayUI : MonoBehaviour
 
                 podiumData[i].playerBlob.gameObject.SetActive(false);
                 Helpers.RemoveAllChildren(podiumData[i].podiumParent);
-                GameObject podium = (GameObject)Instantiate(Global.settings.emptyPodium, podiumData[i].podiumParent);
+                GameObject podium = Instantiate(Global.settings.emptyPodium, podiumData[i].podiumParent);
                 Helpers.SetLayerRecursively(podium, podiumData[i].podiumParent.gameObject.layer);
 
                 podiumData[i].podiumPFX.SetActive(false);

@@ -35,7 +35,7 @@ public class LeaderboardDetailsEntry : LeaderboardEntry
 
         // Old podium is removed before the new one is added so only one stays under the parent.
         Helpers.RemoveAllChildren(podiumParent);
-        GameObject podium = (GameObject)Instantiate(Global.settings.podiums[a_podium].prefab, podiumParent);
+        GameObject podium = Instantiate(Global.settings.podiums[a_podium].prefab, podiumParent);
         Helpers.SetLayerRecursively(podium, podiumParent.gameObject.layer);
     }
 }

@@ -136,7 +136,7 @@ public class LeaderboardEntry : MonoBehaviour
         // Rank icon and names come from elo alone; int.MaxValue is passed as the second limit.
         LevelIconsStats.LevelIcon levelIconStats = LevelIconsStats.GetLevelIconStatsForElo(a_elo, int.MaxValue);
         Helpers.RemoveAllChildren(iconIconParent);
-        GameObject iconIcon = (GameObject)Instantiate(levelIconStats.icon, iconIconParent);
+        GameObject iconIcon = Instantiate(levelIconStats.icon, iconIconParent);
         iconIcon.GetComponent<IconIcon>().pfx.SetActive(false);
 
         rankNameText.text = levelIconStats.rankName;

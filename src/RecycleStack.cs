@@ -44,7 +44,7 @@ public class RecycleStack
         else
         {
             // New objects keep the prefab's active state, whatever setActive says.
-            var gameObj = GameObject.Instantiate(prefab) as GameObject;
+            var gameObj = GameObject.Instantiate(prefab);
             Instances.Add(gameObj);
             return gameObj;
         }
