@@ -45,24 +45,24 @@ public struct Equipment
 
         // Text form is six comma-separated indices in field order, e.g. "2,0,5,1,3,0". Any other
         // count leaves every field at 0.
-        string[] strArray = config.Split(new char[] { ',' });
-        if (strArray.Length == 6)
+        string[] indices = config.Split(',');
+        if (indices.Length == 6)
         {
             // int.Parse throws on a non-numeric part, so malformed text fails rather than
             // defaulting.
-            this.colour = int.Parse(strArray[0]);
-            this.weapon = int.Parse(strArray[1]);
-            this.hat = int.Parse(strArray[2]);
-            this.face = int.Parse(strArray[3]);
-            this.tail = int.Parse(strArray[4]);
-            this.podium = int.Parse(strArray[5]);
+            this.colour = int.Parse(indices[0]);
+            this.weapon = int.Parse(indices[1]);
+            this.hat = int.Parse(indices[2]);
+            this.face = int.Parse(indices[3]);
+            this.tail = int.Parse(indices[4]);
+            this.podium = int.Parse(indices[5]);
         }
     }
 
     public override string ToString()
     {
         // Same order the string constructor reads, so ToString output parses back to equal values.
-        return string.Format("{0},{1},{2},{3},{4},{5}", new object[] { this.colour, this.weapon, this.hat, this.face, this.tail, this.podium });
+        return string.Format("{0},{1},{2},{3},{4},{5}", this.colour, this.weapon, this.hat, this.face, this.tail, this.podium);
     }
 
     public static Equipment MakeFromPlayerPrefs()

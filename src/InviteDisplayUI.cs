@@ -97,8 +97,8 @@ public class InviteDisplayUI : MonoBehaviour
             if(i == 0)
             {
                 Helpers.RemoveAllChildren(podiumExtraData[i].levelIconParent);
-                GameObject lieselGameObject = Instantiate(Global.settings.noRanklevelIconPrefab, podiumExtraData[i].levelIconParent.position, podiumExtraData[i].levelIconParent.rotation, podiumExtraData[i].levelIconParent);
-                lieselGameObject.GetComponent<LevelIcon>().Populate(PlayerProfile.GetStat(PlayerProfile.Stats.Level), PlayerPrefs.GetString("name"));
+                GameObject levelIconGameObject = Instantiate(Global.settings.noRanklevelIconPrefab, podiumExtraData[i].levelIconParent.position, podiumExtraData[i].levelIconParent.rotation, podiumExtraData[i].levelIconParent);
+                levelIconGameObject.GetComponent<LevelIcon>().Populate(PlayerProfile.GetStat(PlayerProfile.Stats.Level), PlayerPrefs.GetString("name"));
 
                 podiumExtraData[i].waiting.gameObject.SetActive(false);
                 Equipment playersEquipment = Equipment.MakeFromPlayerPrefs();
@@ -219,8 +219,8 @@ public class InviteDisplayUI : MonoBehaviour
                     podiumExtraData[i].Ready.SetActive(false);
                 }
                 Helpers.RemoveAllChildren(podiumExtraData[i].levelIconParent);
-                GameObject lieselGameObject = Instantiate(Global.settings.noRanklevelIconPrefab, podiumExtraData[i].levelIconParent.position, podiumExtraData[i].levelIconParent.rotation, podiumExtraData[i].levelIconParent);
-                lieselGameObject.GetComponent<LevelIcon>().Populate(readyInfoList[i].level, readyInfoList[i].userName);
+                GameObject levelIconGameObject = Instantiate(Global.settings.noRanklevelIconPrefab, podiumExtraData[i].levelIconParent.position, podiumExtraData[i].levelIconParent.rotation, podiumExtraData[i].levelIconParent);
+                levelIconGameObject.GetComponent<LevelIcon>().Populate(readyInfoList[i].level, readyInfoList[i].userName);
 
                 podiumExtraData[i].waiting.gameObject.SetActive(false);
                 podiumData[i].playerBlob.EquipItems(Global.settings.weaponsSingleHanded[readyInfoList[i].equip.weapon], Global.settings.hats[readyInfoList[i].equip.hat], Global.settings.faces[readyInfoList[i].equip.face], Global.settings.tails[readyInfoList[i].equip.tail]);
