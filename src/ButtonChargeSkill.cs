@@ -37,7 +37,7 @@ public abstract class ButtonChargeSkill : BaseSkill
 	public float GetCurrentChargeDuration()
 	{
 		// The time needed to reach the next charge; once fully charged it returns a tiny non-zero
-		// value, likely to avoid dividing by zero.
+		// value, so that dividing by it stays finite.
 		if (currentCharge < timesToIncrementCharge.Length)
 			return timesToIncrementCharge[currentCharge];
 		return 0.001f;

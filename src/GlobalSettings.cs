@@ -74,7 +74,7 @@ public class GlobalSettings : ScriptableObject
 	[Header("Runes")]
 	[Reorderable] public RuneColourList runeColours;
 	/// <summary>
-	/// This field is never filled in this file, and Unity does not serialize a Dictionary, so it
+	/// Nothing fills this field, and Unity does not serialize a Dictionary, so it
 	/// comes back empty on load and must be built at runtime before lookup.
 	/// </summary>
 	public Dictionary<string, RuneColour> sortedRuneColours;

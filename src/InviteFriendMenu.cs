@@ -93,7 +93,7 @@ public class InviteFriendMenu : MonoBehaviour
                 friendListElements[i].gameObject.SetActive(false);
             }
 
-            tip.text = string.Format("Friend service is offline, we are trying to reconnect now...");
+            tip.text = "Friend service is offline, we are trying to reconnect now...";
 
         }
 

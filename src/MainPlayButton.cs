@@ -33,7 +33,7 @@ public class MainPlayButton : MonoBehaviour
     private void Start()
     {
         // Saved value is cast unchecked; it must stay a valid index into gameModeNames.
-        SetGameMode((GameModeManager.GameMode)PlayerPrefs.GetInt(playerPrefsKey, 1));
+        SetGameMode((GameModeManager.GameMode)PlayerPrefs.GetInt(playerPrefsKey, (int)GameModeManager.GameMode.TEAM_2V2));
     }
 
     public void SetGameModeFreeForAll()

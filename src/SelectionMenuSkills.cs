@@ -21,7 +21,7 @@ public class SelectionMenuSkills : SelectionMenu
     [SerializeField] private Text upgradeButtonCostText;
 
     /// <summary>
-    /// This key is not read in the code shown.
+    /// Nothing reads this key.
     /// </summary>
     private const string PlayerPrefsKey = "skillsChoice";
 
